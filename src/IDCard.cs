@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class IDCard : MonoBehaviour {
+    /// <summary>
+    /// Index into CardsManager.CardsInfo for the structure this card shows.
+    /// </summary>
+    public int ObjectToCreate;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class RotateAround : MonoBehaviour
+{
+    public Vector3 Delta;
+
+    /// <summary>
+    /// Delta is in degrees per second, so the speed does not depend on the frame rate.
+    /// </summary>
+    void Update()
+    {
+        transform.Rotate(new Vector3(Delta.x * Time.deltaTime, Delta.y * Time.deltaTime, Delta.z * Time.deltaTime));
+    }
+}
