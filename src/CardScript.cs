@@ -147,7 +147,7 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     {
         // IsDragged is set only here, and OnDrag and OnEndDrag both require it. A drag started
         // when the card was unusable or it was not my turn does nothing.
-        if (IsActive && !_isFocused && !_isAlreadyUsed && WhoseMovementManager.Instance.WhoseIsMovement == WhoseMovementManager.FieldsOfMovement.My)
+        if (IsActive && !_isFocused && !_isAlreadyUsed && WhoseMovementManager.Instance.WhoseIsMovement == WhoseMovementManager.WhoseMovement.Player)
         {
             // Активно, готово к использованию и не использовалось ранее
             IsDragged = true;

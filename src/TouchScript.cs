@@ -63,7 +63,7 @@ public class TouchScript : MonoBehaviour {
                 if (Physics.Raycast(r, out RaycastHit hit)) {
                     // Если объект является платформой, не относится противнику и команда пользователя
                     if (hit.collider.tag == "Platform" && !hit.collider.GetComponent<PlatformScript>().IsEnemyObject && 
-                        WhoseMovementManager.Instance.WhoseIsMovement == WhoseMovement.User) {
+                        WhoseMovementManager.Instance.WhoseIsMovement == WhoseMovementManager.WhoseMovement.Player) {
 
                         StationaryElapsedTime += Time.deltaTime;
                         if (lastGameObject == hit.collider.gameObject && hit.collider.GetComponent<PlatformScript>().ContentOfPlatform != null) {

@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// A player's finger on the screen: each gesture is fed to the engine frame by frame.
+    /// </summary>
+    public static class Finger
+    {
+        public static void Tap(Vector2 point)
+        {
+            EngineHost.TouchBegin(0, point);
+            EngineHost.Step();
+            EngineHost.TouchEnd(0);
+            EngineHost.Step();
+        }
+
+        public static void Drag(Vector2 from, Vector2 to, int steps = 10)
+        {
+            EngineHost.TouchBegin(0, from);
+            EngineHost.Step();
+            for (int i = 1; i <= steps; i++)
+            {
+                EngineHost.TouchMove(0, Vector2.Lerp(from, to, i / (float)steps));
+                EngineHost.Step();
+            }
+            EngineHost.TouchEnd(0);
+            EngineHost.Step();
+        }
+
+        public static void Hold(Vector2 point, float seconds)
+        {
+            EngineHost.TouchBegin(0, point);
+            EngineHost.Step();
+            EngineHost.Run(seconds);
+            EngineHost.TouchEnd(0);
+            EngineHost.Step();
+        }
+
+        public static Vector2 Where(string name)
+        {
+            GameObject obj = EngineHost.FindAny(name);
+            if (obj == null)
+            {
+                throw new ArgumentException("No object named '" + name + "'");
+            }
+            return EngineHost.ScreenPointOf(obj);
+        }
+
+        public static void Click(string name)
+        {
+            Tap(Where(name));
+        }
+    }
+}
