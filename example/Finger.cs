@@ -4,7 +4,8 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// A player's finger on the screen: each gesture is fed to the engine frame by frame.
+    /// A player's finger on the screen: each gesture is fed to the engine frame by frame and ends
+    /// with a frame without touches, as a finger is lifted between two gestures.
     /// </summary>
     public static class Finger
     {
@@ -13,7 +14,7 @@ namespace Example
             EngineHost.TouchBegin(0, point);
             EngineHost.Step();
             EngineHost.TouchEnd(0);
-            EngineHost.Step();
+            EngineHost.Step(2);
         }
 
         public static void Drag(Vector2 from, Vector2 to, int steps = 10)
@@ -22,11 +23,11 @@ namespace Example
             EngineHost.Step();
             for (int i = 1; i <= steps; i++)
             {
-                EngineHost.TouchMove(0, Vector2.Lerp(from, to, i / (float)steps));
+                EngineHost.TouchMove(0, from + (to - from) * (i / (float)steps));
                 EngineHost.Step();
             }
             EngineHost.TouchEnd(0);
-            EngineHost.Step();
+            EngineHost.Step(2);
         }
 
         public static void Hold(Vector2 point, float seconds)
@@ -35,7 +36,7 @@ namespace Example
             EngineHost.Step();
             EngineHost.Run(seconds);
             EngineHost.TouchEnd(0);
-            EngineHost.Step();
+            EngineHost.Step(2);
         }
 
         public static Vector2 Where(string name)

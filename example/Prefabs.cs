@@ -136,8 +136,8 @@ namespace Example
                 t.Numbers = numbers;
                 t.Base = towerBase;
                 t.MaterialsToChange = parts;
-                t.MaterialForPlayerCommandTower = Make.Material(Color.blue);
-                t.MaterialForAICommandTower = Make.Material(Color.red);
+                t.MaterialForPlayerCommandTower = Make.Material(new Color(0, 0, 1));
+                t.MaterialForAICommandTower = Make.Material(new Color(1, 0, 0));
                 t.ColorOfParticle = Color.white;
                 t.MaterialForNumbers = Make.Material(Color.white);
             });

@@ -81,7 +81,7 @@ public class UIManager : MonoBehaviour
 
             Panel_Exit.SetActive(false);
             // Alpha is zeroed instantly so the exit panel can fade in later.
-            Panel_Exit.GetComponentInChildren<Image>().CrossFadeAlpha(0, 0, true);
+            Panel_Exit.GetComponentInChildren<Image>(true).CrossFadeAlpha(0, 0, true);
 
             Image_BlurEffect.SetActive(LocalSettings.Instance.BlurEffect);
             return;
