@@ -72,11 +72,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Drags the card of a hand slot onto the platform with that ID.
+        /// Drags the card of a hand slot onto the platform with that ID and waits until a card that
+        /// was not played is back in its slot.
         /// </summary>
         protected static void PlayCard(int slot, int platformId)
         {
             Finger.Drag(CardSlot(slot), ScreenOf(Platform(platformId)));
+            EngineHost.Run(1.5f);
         }
 
         protected static void Tap(int platformId)
