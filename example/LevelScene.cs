@@ -246,6 +246,7 @@ namespace Example
             Make.Add<TutorialTap>(skip, t => { t.Tutorial = tutorial; t.Skip = true; });
             GameObject camera = EngineHost.MakePrefab("TutorialCamera");
             camera.tag = "MainCamera";
+            camera.transform.rotation = Quaternion.Euler(62, 0, 0);
             camera.AddComponent<Camera>();
             camera.AddComponent<Animator>();
             tutorial.TutorialCamera_Prefab = camera;
