@@ -24,9 +24,13 @@ namespace Game.Tests
             Scenes.Register();
         }
 
+        /// <summary>
+        /// No game script may have thrown while the test played.
+        /// </summary>
         public void Dispose()
         {
             EngineHost.Reset();
+            Assert.DoesNotContain(Log, line => line.Contains("Exception"));
         }
 
         /// <summary>
