@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example
@@ -17,11 +16,9 @@ namespace Example
                 i.Prefab_GameManager = Prefabs.GameManagerPrefab();
                 i.Prefab_MusicManager = Prefabs.MusicManagerPrefab();
             });
-            GameObject canvas = Scenes.Canvas();
-            canvas.AddComponent<IsMouseOverUI>();
-            UIManager ui = canvas.AddComponent<UIManager>();
+            UIManager ui = Scenes.UserInterface();
+            GameObject canvas = ui.gameObject;
             Transform root = canvas.transform;
-            Make.Object("EventSystem").AddComponent<EventSystem>();
 
             GameObject mainCamera = Scenes.Camera(new Vector3(0, 0, -10), Vector3.zero);
             mainCamera.AddComponent<Animator>();

@@ -18,11 +18,9 @@ namespace Example
                 i.Prefab_GameManager = Prefabs.GameManagerPrefab();
                 i.Prefab_MusicManager = Prefabs.MusicManagerPrefab();
             });
-            GameObject canvas = Scenes.Canvas();
-            canvas.AddComponent<IsMouseOverUI>();
-            UIManager ui = canvas.AddComponent<UIManager>();
+            UIManager ui = Scenes.UserInterface();
+            GameObject canvas = ui.gameObject;
             Make.Add<MessagesManager>(canvas, m => m.Message_Prefab = Message());
-            Make.Object("EventSystem").AddComponent<EventSystem>();
 
             GameObject camera = Scenes.Camera(new Vector3(0, 35, -3), new Vector3(62, 0, 0));
             camera.AddComponent<Animator>();

@@ -26,6 +26,17 @@ namespace Example
             return canvas;
         }
 
+        /// <summary>
+        /// The canvas of the intro and the level, with the UIManager, and the scene's EventSystem.
+        /// </summary>
+        public static UIManager UserInterface()
+        {
+            GameObject canvas = Canvas();
+            canvas.AddComponent<IsMouseOverUI>();
+            Make.Object("EventSystem").AddComponent<EventSystem>();
+            return canvas.AddComponent<UIManager>();
+        }
+
         public static GameObject Camera(Vector3 position, Vector3 rotation)
         {
             GameObject camera = Make.Object("Main Camera", null, position, "MainCamera");

@@ -4,12 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// Every collider is a box: MeshCollider too takes a center and a size.
+    /// </summary>
     public class Collider : Component
     {
-        [SerializeField]
-        internal Vector3 boxCenter;
-        [SerializeField]
-        internal Vector3 boxSize = Vector3.one;
+        [field: SerializeField]
+        public Vector3 center { get; set; }
+
+        [field: SerializeField]
+        public Vector3 size { get; set; } = Vector3.one;
 
         [field: SerializeField]
         public bool enabled { get; set; } = true;
@@ -25,12 +29,12 @@ namespace UnityEngine
 
         internal Bounds WorldBounds()
         {
-            Vector3 half = boxSize * 0.5f;
+            Vector3 half = size * 0.5f;
             Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
             Vector3 max = -min;
             for (int i = 0; i < 8; i++)
             {
-                Vector3 corner = boxCenter + new Vector3((i & 1) == 0 ? -half.x : half.x, (i & 2) == 0 ? -half.y : half.y, (i & 4) == 0 ? -half.z : half.z);
+                Vector3 corner = center + new Vector3((i & 1) == 0 ? -half.x : half.x, (i & 2) == 0 ? -half.y : half.y, (i & 4) == 0 ? -half.z : half.z);
                 Vector3 world = transform.TransformPoint(corner);
                 min = Vector3.Min(min, world);
                 max = Vector3.Max(max, world);
@@ -43,9 +47,9 @@ namespace UnityEngine
             distance = 0f;
             Vector3 o = transform.InverseTransformPoint(origin);
             Vector3 d = transform.InverseTransformVector(direction);
-            Vector3 half = new Vector3(MathF.Abs(boxSize.x), MathF.Abs(boxSize.y), MathF.Abs(boxSize.z)) * 0.5f;
-            Vector3 min = boxCenter - half;
-            Vector3 max = boxCenter + half;
+            Vector3 half = new Vector3(MathF.Abs(size.x), MathF.Abs(size.y), MathF.Abs(size.z)) * 0.5f;
+            Vector3 min = center - half;
+            Vector3 max = center + half;
             float near = float.NegativeInfinity;
             float far = float.PositiveInfinity;
             for (int axis = 0; axis < 3; axis++)
@@ -78,32 +82,10 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center
-        {
-            get { return boxCenter; }
-            set { boxCenter = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return boxSize; }
-            set { boxSize = value; }
-        }
     }
 
     public class MeshCollider : Collider
     {
-        public Vector3 center
-        {
-            get { return boxCenter; }
-            set { boxCenter = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return boxSize; }
-            set { boxSize = value; }
-        }
     }
 
     public class Rigidbody : Component
