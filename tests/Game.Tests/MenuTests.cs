@@ -67,6 +67,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TranslationFollowsTheLanguageAndFallsBackToTheKey()
+        {
+            StartIntro();
+            Assert.Equal("Moździerz", LanguageManager.Instance.GetTranslate("object_mortar_title"));
+            Assert.Equal("Baza dowodzenia", LanguageManager.Instance.GetTranslate(CardsManager.CardsInfo[2].Title));
+
+            LocalSettings.Instance.SelectedLanguage = LocalSettings.Languages.English;
+            LanguageManager.Instance.InitializeTranslates();
+            Assert.Equal("Mortar", LanguageManager.Instance.GetTranslate("object_mortar_title"));
+            Assert.Equal("Version 1.0", string.Format(LanguageManager.Instance.GetTranslate("intro_options_version"), Application.version));
+        }
+
+        [Fact]
         public void ResetDialogClearsProgress()
         {
             StartIntro();
