@@ -32,8 +32,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => calls.Add(call);
 
-        public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c == call);
-
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
@@ -59,8 +57,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => calls.RemoveAll(c => c == call);
 
         public void Invoke(T0 arg0)
         {

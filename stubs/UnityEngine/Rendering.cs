@@ -186,23 +186,16 @@ namespace UnityEngine
         [field: SerializeField]
         public bool mute { get; set; }
 
-        public bool isPlaying { get; private set; }
-
         public int PlayCount { get; private set; }
-
-        public AudioClip LastPlayedClip { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             PlayCount++;
-            LastPlayedClip = clip;
         }
 
         public void PlayOneShot(AudioClip clip)
         {
             PlayCount++;
-            LastPlayedClip = clip;
         }
     }
 }
