@@ -7,8 +7,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Level 1: player columns 1-2 (platforms 1-8, tower on 4), an enemy barricade on 13 and the
-    /// enemy tower on 20; the hand is soldier, mortar, squad, barricade, generator.
+    /// Level 1: player columns 1-2 (platforms 1-8, tower on 4), an enemy barricade on 13, an enemy
+    /// obstacle on 11 and the enemy tower on 20; the hand is soldier, mortar, squad, barricade,
+    /// generator.
     /// </summary>
     public class PlayTests : GameTest
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Level 3: the hand is frost, meteor, nuller, force field, soldier; an enemy soldier stands on
+    /// Spells and special structures. Level 3: the hand is frost, meteor, nuller, force field, soldier; an enemy soldier stands on
     /// 14 next to the player's 10, another on 21 among enemy platforms, an enemy mortar on 18.
     /// </summary>
     public class SpellTests : GameTest
@@ -89,6 +89,23 @@ namespace Game.Tests
             Assert.True(Content(20) == null);
             EngineHost.Run(3);
             Assert.True(barricade == null);
+        }
+
+        [Fact]
+        public void ObstacleBlocksAUnitForATurn()
+        {
+            PlayLevel(1);
+            GameObject obstacle = Content(11);
+            PlayCard(0, 7);
+            GameObject soldier = Content(7);
+            Finger.Click("SkipButton");
+            EngineHost.Run(1);
+            Assert.True(obstacle == null);
+            Assert.Same(soldier, Content(7));
+            EngineHost.Run(5);
+            Finger.Click("SkipButton");
+            EngineHost.Run(1);
+            Assert.Same(soldier, Content(11));
         }
     }
 }
