@@ -5,8 +5,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Spells and special structures. Level 3: the hand is frost, meteor, nuller, force field, soldier; an enemy soldier stands on
-    /// 14 next to the player's 10, another on 21 among enemy platforms, an enemy mortar on 18.
+    /// Spells and special structures. Level 3: the hand is frost, meteor, nuller, force field,
+    /// soldier; an enemy soldier stands on 14 next to the player's 10, another on 21 among enemy
+    /// platforms, an enemy mortar on 18.
     /// </summary>
     public class SpellTests : GameTest
     {
