@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Example
 {
@@ -17,6 +18,7 @@ namespace Example
         {
             EngineHost.PlayerPrefsPath = Path.Combine(AppContext.BaseDirectory, "player.prefs");
             Scenes.Register();
+            SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("Scene " + scene.buildIndex + " loaded: " + scene.name);
             EngineHost.LoadScene(0);
             EngineHost.Step();
             string line;
