@@ -50,22 +50,27 @@ public class DataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Lists every level file from 0 up to the first missing number; only level 0 starts
-    /// unlocked.
+    /// Lists every level file from 0 up to the first missing number.
     /// </summary>
     private void LoadLevelsInfo()
     {
-        Levels.Clear();
         LevelData level;
         for (int i = 0; (level = ReadLevel(i)) != null; i++)
         {
-            Levels.Add(new LevelInfo
-            {
-                ID = i,
-                Name = level.Name,
-                Rating = PlayerPrefs.GetInt("LevelRating_" + i, 0),
-                IsLocked = PlayerPrefs.GetInt("LevelIsLocked_" + i, i == 0 ? 0 : 1) == 1
-            });
+            Levels.Add(new LevelInfo { ID = i, Name = level.Name });
+        }
+        LoadProgress();
+    }
+
+    /// <summary>
+    /// Reads the saved ratings and locks; without saved progress only level 0 is unlocked.
+    /// </summary>
+    private void LoadProgress()
+    {
+        foreach (LevelInfo level in Levels)
+        {
+            level.Rating = PlayerPrefs.GetInt("LevelRating_" + level.ID, 0);
+            level.IsLocked = PlayerPrefs.GetInt("LevelIsLocked_" + level.ID, level.ID == 0 ? 0 : 1) == 1;
         }
         LevelMakerIsUnlocked = PlayerPrefs.GetInt("LevelMakerIsUnlocked", 0) == 1;
     }
@@ -137,7 +142,7 @@ public class DataManager : MonoBehaviour
         }
         PlayerPrefs.DeleteKey("LevelMakerIsUnlocked");
         PlayerPrefs.Save();
-        LoadLevelsInfo();
+        LoadProgress();
         print("DataManager: User data reset");
     }
 }
