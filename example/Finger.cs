@@ -39,6 +39,22 @@ namespace Example
             EngineHost.Step(2);
         }
 
+        /// <summary>
+        /// Two fingers on either side of the point, moving from one distance apart to the other.
+        /// </summary>
+        public static void Pinch(Vector2 center, float from, float to)
+        {
+            EngineHost.TouchBegin(0, center - new Vector2(from / 2, 0));
+            EngineHost.TouchBegin(1, center + new Vector2(from / 2, 0));
+            EngineHost.Step();
+            EngineHost.TouchMove(0, center - new Vector2(to / 2, 0));
+            EngineHost.TouchMove(1, center + new Vector2(to / 2, 0));
+            EngineHost.Step();
+            EngineHost.TouchEnd(0);
+            EngineHost.TouchEnd(1);
+            EngineHost.Step(2);
+        }
+
         public static Vector2 Where(string name)
         {
             GameObject obj = EngineHost.FindAny(name);

@@ -128,7 +128,9 @@ namespace Example
         private static GameObject CardsPanel(UIManager ui, Transform root)
         {
             GameObject panel = Make.Inactive(Make.Container("Panel_Cards", root));
+            RectTransform viewport = Make.Image("Viewport", panel.transform, 640, 360, 1280, 720).GetComponent<RectTransform>();
             RectTransform content = Make.Rect("Content", panel.transform, 120, 380, 0, 0);
+            Make.Add<ScrollRect>(panel, s => { s.content = content; s.viewport = viewport; });
             GameObject advice = Make.Image("AdviceSwipeLeftRight", panel.transform, 640, 100, 400, 60, false).gameObject;
             Make.Label("Text", advice.transform, 0, 0, "intro_cards_swipe");
             Make.Button("Button_CardsBack", panel.transform, 100, 660, "intro_button_back", () => ui.Click_Cards(false), 160, 60);

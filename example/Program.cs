@@ -12,23 +12,33 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        private const string Usage = "commands: wait S | tap X Y | drag X1 Y1 X2 Y2 | hold X Y S | where NAME | click NAME";
+        private const string Usage = "commands: wait S | tap X Y | drag X1 Y1 X2 Y2 | hold X Y S | pinch X Y D1 D2 | where NAME | click NAME";
 
         public static void Main()
         {
             EngineHost.PlayerPrefsPath = Path.Combine(AppContext.BaseDirectory, "player.prefs");
+            Play(Console.In);
+        }
+
+        /// <summary>
+        /// Runs the game on the given input lines; when the game quits or the input ends, the
+        /// PlayerPrefs are written, as the engine writes them when the application quits.
+        /// </summary>
+        public static void Play(TextReader input)
+        {
             Scenes.Register();
             SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("Scene " + scene.buildIndex + " loaded: " + scene.name);
             EngineHost.LoadScene(0);
             EngineHost.Step();
             string line;
-            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
             {
                 if (line.Trim().Length > 0)
                 {
                     Execute(line.Trim());
                 }
             }
+            PlayerPrefs.Save();
             Console.WriteLine(EngineHost.QuitRequested ? "The game has quit." : "End of input.");
         }
 
@@ -52,6 +62,9 @@ namespace Example
                         break;
                     case "hold":
                         Finger.Hold(new Vector2(Number(words[1]), Number(words[2])), Number(words[3]));
+                        break;
+                    case "pinch":
+                        Finger.Pinch(new Vector2(Number(words[1]), Number(words[2])), Number(words[3]), Number(words[4]));
                         break;
                     case "where":
                         Vector2 point = Finger.Where(rest);

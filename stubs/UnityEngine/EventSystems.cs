@@ -53,6 +53,8 @@ namespace UnityEngine.EventSystems
         }
 
         public Vector2 position { get; set; }
+
+        public Vector2 pressPosition { get; set; }
     }
 
     public struct RaycastResult
@@ -143,7 +145,7 @@ namespace UnityEngine.EventSystems
                 GameObject top = TopHit(touch.position);
                 pressFinger = touch.fingerId;
                 pressPosition = touch.position;
-                pressData = new PointerEventData(this) { position = touch.position };
+                pressData = new PointerEventData(this) { position = touch.position, pressPosition = touch.position };
                 pressHandler = FindHandler<IPointerDownHandler>(top);
                 dragHandler = FindHandler<IDragHandler>(top);
                 clickHandler = FindHandler<IPointerClickHandler>(top);

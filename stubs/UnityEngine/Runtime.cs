@@ -738,6 +738,7 @@ namespace UnityEngine
                     }
                 }
                 ActiveScene = new Scene(entry.Key, buildIndex);
+                RenderSettings.ambientLight = RenderSettings.DefaultAmbientLight;
                 DeferWakes = true;
                 try
                 {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Canvas and the UI components (graphics, buttons, toggles, dropdowns, the graphic raycaster).
+// Stand-in for the Unity engine: Canvas and the UI components (graphics, buttons, toggles, dropdowns, a horizontal scroll view, the graphic raycaster).
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -190,6 +190,34 @@ namespace UnityEngine.UI
 
             [field: SerializeField]
             public string text { get; set; }
+        }
+    }
+
+    /// <summary>
+    /// A horizontal scroll view: a drag moves the content's x with the pointer, kept between its
+    /// first place and that place less the part of its width that the viewport can't show.
+    /// </summary>
+    public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler
+    {
+        public RectTransform content;
+        public RectTransform viewport;
+        private float homeX = float.NaN;
+        private float startX;
+
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            if (float.IsNaN(homeX))
+            {
+                homeX = content.anchoredPosition.x;
+            }
+            startX = content.anchoredPosition.x;
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            float hidden = System.Math.Max(0f, content.sizeDelta.x - viewport.sizeDelta.x);
+            float x = Mathf.Clamp(startX + eventData.position.x - eventData.pressPosition.x, homeX - hidden, homeX);
+            content.anchoredPosition = new Vector2(x, content.anchoredPosition.y);
         }
     }
 

@@ -67,6 +67,7 @@ namespace Game.Tests
         public void WinningLevelFiveUnlocksTheLevelMakerAndHoldingMostPlatformsGivesThreeStars()
         {
             PlayLevel(5);
+            Assert.All(new[] { 4, 17, 22, 28 }, id => Assert.True(Content(id) != null));
             foreach (GameObject platform in DataManager.Instance.EnemyPlatforms.Where(p => p != Platform(28)).ToList())
             {
                 platform.GetComponent<PlatformScript>().SetOwner(false);
@@ -141,6 +142,11 @@ namespace Game.Tests
             Assert.Equal(Color.black, RenderSettings.ambientLight);
             Assert.True(GameObject.Find("Sea") != null);
             Assert.False(Platform(1).GetComponent<Animator>().GetBool("Immobility"));
+
+            GameManager.Instance.LevelToLoad = 9;
+            GameManager.Instance.LoadTheScene(2);
+            EngineHost.Run(4);
+            Assert.Equal(new Color(0.212f, 0.227f, 0.259f, 1f), RenderSettings.ambientLight);
         }
 
         [Fact]
@@ -156,28 +162,15 @@ namespace Game.Tests
             Finger.Drag(new Vector2(640, 300), new Vector2(640, 700));
             Assert.Equal(new Vector3(-2, 35, -5), camera.position);
 
-            Pinch(200, 400);
+            Finger.Pinch(new Vector2(640, 450), 200, 400);
             EngineHost.Run(1);
             Assert.Equal(40, Camera.main.fieldOfView);
-            Pinch(400, 200);
-            Pinch(400, 200);
+            Finger.Pinch(new Vector2(640, 450), 400, 200);
+            Finger.Pinch(new Vector2(640, 450), 400, 200);
             EngineHost.Run(1);
             Assert.Equal(80, Camera.main.fieldOfView);
             Assert.True(CameraFieldOfView.Instance.lockUpdate);
             Assert.Equal(new Vector3(1.73f / 2 - 0.85f, 35, -2.5f), camera.position);
-        }
-
-        private static void Pinch(float from, float to)
-        {
-            EngineHost.TouchBegin(0, new Vector2(640 - from / 2, 450));
-            EngineHost.TouchBegin(1, new Vector2(640 + from / 2, 450));
-            EngineHost.Step();
-            EngineHost.TouchMove(0, new Vector2(640 - to / 2, 450));
-            EngineHost.TouchMove(1, new Vector2(640 + to / 2, 450));
-            EngineHost.Step();
-            EngineHost.TouchEnd(0);
-            EngineHost.TouchEnd(1);
-            EngineHost.Step(2);
         }
 
         [Fact]

@@ -148,6 +148,12 @@ namespace Game.Tests
             Assert.True(platform.Find("Generator") == null);
             Assert.True(EngineHost.FindAny("AdviceSwipeLeftRight") == null);
 
+            Finger.Drag(new Vector2(1000, 380), new Vector2(200, 380));
+            Vector2 nuller = ScreenOf(content.GetChild(10).gameObject);
+            Assert.InRange(nuller.x, 0, Screen.width);
+            Finger.Tap(nuller);
+            Assert.True(platform.Find("Nuller") != null);
+
             GameManager.Instance.LoadTheScene(1);
             EngineHost.Run(1);
             Finger.Click("Button_Cards");

@@ -1,3 +1,4 @@
+using System.IO;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -28,6 +29,23 @@ namespace Game.Tests
             Assert.Same(data, DataManager.Instance);
             Assert.Same(game, GameManager.Instance);
             Assert.Same(music, MusicManager.Instance);
+        }
+
+        [Fact]
+        public void WhatTheFirstRunLearnedIsWrittenWhenTheGameEnds()
+        {
+            string prefs = Path.Combine(Path.GetTempPath(), "first-run-test.prefs");
+            File.Delete(prefs);
+            EngineHost.PlayerPrefsPath = prefs;
+            Program.Play(new StringReader("wait 8\nclick Button_Cards\ntap 640 600\n"));
+
+            EngineHost.Reset();
+            EngineHost.Log = Log.Add;
+            EngineHost.PlayerPrefsPath = prefs;
+            Program.Play(new StringReader("wait 2.5\nclick Button_Cards\n"));
+            Assert.Equal("Intro", SceneManager.GetActiveScene().name);
+            Assert.True(EngineHost.FindAny("AdviceSwipeLeftRight") == null);
+            File.Delete(prefs);
         }
 
         [Fact]
