@@ -72,7 +72,6 @@ namespace UnityEngine.EventSystems
         private static readonly List<EventSystem> Systems = new List<EventSystem>();
         private int pressFinger = -1;
         private PointerEventData pressData;
-        private Vector2 pressPosition;
         private GameObject pressHandler;
         private GameObject dragHandler;
         private GameObject clickHandler;
@@ -144,7 +143,6 @@ namespace UnityEngine.EventSystems
             {
                 GameObject top = TopHit(touch.position);
                 pressFinger = touch.fingerId;
-                pressPosition = touch.position;
                 pressData = new PointerEventData(this) { position = touch.position, pressPosition = touch.position };
                 pressHandler = FindHandler<IPointerDownHandler>(top);
                 dragHandler = FindHandler<IDragHandler>(top);
@@ -161,7 +159,7 @@ namespace UnityEngine.EventSystems
             pressData.position = touch.position;
             if (touch.phase == TouchPhase.Moved)
             {
-                if (!dragging && (touch.position - pressPosition).sqrMagnitude > DragThreshold * DragThreshold)
+                if (!dragging && (touch.position - pressData.pressPosition).sqrMagnitude > DragThreshold * DragThreshold)
                 {
                     eligibleForClick = false;
                     if (dragHandler != null)
