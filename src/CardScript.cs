@@ -36,9 +36,12 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     // Update is called once per frame
     private void Update ()
     {
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 || IsDragged)
         {
-            Touch touch = Input.GetTouch(0);
+            // Without a touch, as with a mouse, the mouse position stands in for the pointer.
+            Touch touch = new Touch();
+            if (Input.touchCount > 0) touch = Input.GetTouch(0);
+            else touch.position = Input.mousePosition;
 
             if (IsDragged)
             {
@@ -63,7 +66,7 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
         else if (CardsManager.Instance.AllCardsAreFullHide)
         {
             // Полное скрытие карточек
-            if (GetComponent<RectTransform>().position != (Vector3)_hidePosition)
+            if (GetComponent<RectTransform>().position != (Vector3)_hideFullPosition)
                 GetComponent<RectTransform>().position = Vector3.MoveTowards(GetComponent<RectTransform>().position, _hideFullPosition, 600 * Time.deltaTime);
         }
         else if (GetComponent<RectTransform>().position != (Vector3)_startPosition)

@@ -69,7 +69,7 @@ public class CardsManager : MonoBehaviour
             }
             else
             {
-                AddCardToUI(DataManager.Instance.CardsForRandom[RandNumberOfList()]);
+                AddCardToUI(DataManager.Instance.CardsForRandom[RandNumberOfList(DataManager.Instance.CardsForRandom.Count)]);
             }
             _iteration++;
         }
@@ -82,8 +82,7 @@ public class CardsManager : MonoBehaviour
         // removed.
         List<int> copyTable = DataManager.Instance.CardsForRandom.ToList();
         copyTable.Remove(idStructure);
-        // The index is drawn from the length of the full list, which is one longer than copyTable.
-        int structureToBuild = copyTable[RandNumberOfList()];
+        int structureToBuild = copyTable[RandNumberOfList(copyTable.Count)];
         CardInfo cardInfo = new CardInfo(_iteration, structureToBuild, CardsInfo[structureToBuild].Title, CardsInfo[structureToBuild].Description, CardsInfo[structureToBuild].ConstructionCost,
         CardsInfo[structureToBuild].Strength, CardsInfo[structureToBuild].IsForEnemyPlatform, CardsInfo[structureToBuild].RequiresContent);
         UIManager.Instance.AddCard(cardInfo); 
@@ -96,10 +95,10 @@ public class CardsManager : MonoBehaviour
         UIManager.Instance.AddCard(cardInfo);
     }
 
-    private int RandNumberOfList()
+    private int RandNumberOfList(int count)
     {
-        // Random.Range with ints leaves out the maximum, so the last element of CardsForRandom is
-        // never picked.
-        return Random.Range(0, DataManager.Instance.CardsForRandom.Count() - 1);
+        // Random.Range with ints leaves out the maximum, so any index of a list of this length can
+        // be picked.
+        return Random.Range(0, count);
     }
 }

@@ -29,7 +29,8 @@ public class DematerializerScript : MonoBehaviour, IOwnerShip, IAdditionalCondit
 			// old content is held in go until destroyed.
 			transform.parent.GetComponent<PlatformScript>().ContentOfPlatform = null;
 			yield return new WaitForSeconds(0.95f);
-			go.GetComponent<IHP>().DestroyObject();
+			if (go != null)
+				go.GetComponent<IHP>().DestroyObject();
 			yield return new WaitForSeconds(1f);
 			DestroyObject();
 		}

@@ -47,10 +47,11 @@ public class ListCardsTouchScript : MonoBehaviour
                 gr.Raycast(data, results);
 
                 _lastTouchPosition = touch.position;
+                // Cleared when the touch starts off a card, so an earlier card cannot match on
+                // release.
+                _lastGameObject = null;
                 if (results.Count > 0 && results[0].gameObject.tag == "Card")
                 {
-                    // Left unchanged when the touch starts off a card, so an earlier card can
-                    // still match on release.
                     _lastGameObject = results[0].gameObject;
                 }
             }

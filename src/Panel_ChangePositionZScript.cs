@@ -12,12 +12,18 @@ public class Panel_ChangePositionZScript : MonoBehaviour {
         // Placed 170 pixels to the right of the target on screen.
         gameObject.GetComponent<RectTransform>().position = Camera.main.WorldToScreenPoint(TargetObject.transform.position) + new Vector3(170, 0,0);
 
-        // Adds another anonymous handler on every enable, and none is ever removed, so the
-        // handlers pile up.
-        RoundManager.Instance.ExecutionStateStart += delegate (object s, System.EventArgs e)
-        {
-            HidePanel();
-        };
+        // The handler is added on every enable and removed again on disable.
+        RoundManager.Instance.ExecutionStateStart += OnExecutionStateStart;
+    }
+
+    void OnDisable()
+    {
+        RoundManager.Instance.ExecutionStateStart -= OnExecutionStateStart;
+    }
+
+    void OnExecutionStateStart(object s, System.EventArgs e)
+    {
+        HidePanel();
     }
 
     public void Click_Button_Up()

@@ -41,7 +41,7 @@ public class ParentSoldier : MonoBehaviour, IOwnerShip, IExecute, IHP, IAddition
 
                 if (_isEnemy.Value)
                 {
-                    GetComponent<Transform>().Rotate(0, 0, 0);
+                    GetComponent<Transform>().Rotate(0, 180, 0);
                 }
                 else
                     GetComponent<Transform>().Rotate(0, 180, 0);

@@ -87,7 +87,7 @@ public class PlayerManager : MonoBehaviour
             Attack(GameObjectsPlayer[i]);
             // Only soldiers wait 0.3 s after attacking; other objects fire back to back in the
             // same frame.
-            if (GameObjectsPlayer[i].tag == "Soldier" || GameObjectsPlayer[i].tag == "SoldiersGroupManager")
+            if (GameObjectsPlayer[i] != null && (GameObjectsPlayer[i].tag == "Soldier" || GameObjectsPlayer[i].tag == "SoldiersGroupManager"))
             {
                 yield return new WaitForSeconds(0.3f);
             }

@@ -26,7 +26,7 @@ public class PowerStationBehaviour : MonoBehaviour, IOwnerShip, IHP
 		}
 		LSS = UIManager.Instance.AddLifeStripForObject(gameObject);
 		HP = MaxHP;
-		// Subscribed for both owners, so an enemy station also adds to the player's move count.
+		// Subscribed for both owners; only a player's station adds to the player's move count.
 		RoundManager.Instance.PlayerStateStart += PlayerStateStart;
 		if (IsEnemyObject)
 		{
@@ -41,7 +41,8 @@ public class PowerStationBehaviour : MonoBehaviour, IOwnerShip, IHP
 	private void PlayerStateStart(object sender, EventArgs e)
 	{
 		// Each turn start adds one to the player's moves, and more stations add more.
-		PlayerManager.Instance.NumberOfMovements++;
+		if (!IsEnemyObject)
+			PlayerManager.Instance.NumberOfMovements++;
 	}
 
 	public void DestroyObject()

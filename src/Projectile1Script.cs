@@ -39,7 +39,7 @@ public class Projectile1Script : MonoBehaviour, IOwnerShip {
 
     private void Update() {
         Vector3 v = GetComponent<Rigidbody>().velocity;
-        transform.rotation = Quaternion.LookRotation(v + new Vector3(0, 270, 0));
+        transform.rotation = Quaternion.LookRotation(v) * Quaternion.Euler(0, 270, 0);
     }
 
     /// <summary>

@@ -40,6 +40,7 @@ public class TouchScript : MonoBehaviour {
 
             // Если прикосновение было только начато
             if (currentTouch.phase == TouchPhase.Began) {
+                lastGameObject = null;
                 Ray r = Camera.main.ScreenPointToRay(currentTouch.position);
                 if (Physics.Raycast(r, out RaycastHit hit)) {
                     print("TouchScript: BEGAN: " + hit.collider.name);

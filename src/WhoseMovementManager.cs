@@ -44,9 +44,10 @@ public class WhoseMovementManager : MonoBehaviour
             else if (value == WhoseMovement.Player)
             {
                 // A scheduled position change for this round runs first, then returns to Player
-                // after 4 s; wasChange stops it repeating in the same turn.
+                // after 4 s; wasChange stops it repeating in the same turn, and coming back from
+                // target selection never starts one.
                 P_PositionChangeData = DataManager.Instance.PositionChangeData.Find(p => p.When == RoundManager.Instance.NumberOfRounds);
-                if (P_PositionChangeData != null && !wasChange)
+                if (P_PositionChangeData != null && !wasChange && previousWhoseIsMovement != WhoseMovement.SelectTarget)
                 {
                     WhoseIsMovement = WhoseMovement.PositionChange;
                     return;

@@ -109,9 +109,17 @@ namespace Game.Tests
         public void ScheduledRoundMovesTheListedPlatformsAndTheTurnGoesOnFourSecondsLater()
         {
             PlayLevel(2, 6);
+            PlayCard(0, 6);
             Assert.Equal(new Vector3(4.31f, 30, 1.5f), Platform(13).transform.position);
             for (int round = 1; round <= 3; round++)
             {
+                if (round == 3)
+                {
+                    // Coming back from the mortar's target selection starts no change.
+                    Finger.Hold(ScreenOf(Platform(6)), 0.6f);
+                    Tap(6);
+                    Assert.Equal(WhoseMovementManager.WhoseMovement.Player, Phase);
+                }
                 Finger.Click("SkipButton");
                 EngineHost.Run(5);
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -90,6 +91,15 @@ namespace Game.Tests
             Assert.Equal(start, card.GetComponent<RectTransform>().position);
             Assert.False(CardsManager.Instance.AllCardsAreFullHide);
             Assert.Equal(-30, UIManager.Instance.CardsStorage[0].GetComponent<RectTransform>().position.y);
+
+            // Tapped on its visible edge while the cards are half hidden for the computer's turn:
+            // once the player's turn comes, the others go all the way down.
+            SkipTurn();
+            EngineHost.Run(2.5f);
+            Finger.Tap(new Vector2(CardSlot(2).x, 20));
+            EngineHost.Run(3);
+            Assert.Equal(WhoseMovementManager.WhoseMovement.Player, Phase);
+            Assert.Equal(-360, UIManager.Instance.CardsStorage[0].GetComponent<RectTransform>().position.y);
         }
 
         [Fact]
@@ -119,6 +129,21 @@ namespace Game.Tests
             Assert.Equal(5, Moves);
             Assert.Equal("Berserkerzy", Hand.Last());
             Assert.Equal(5, Hand.Length);
+        }
+
+        [Fact]
+        public void OnceTheOrderedCardsRunOutTheLastCardOfTheRandomPoolIsDealtToo()
+        {
+            PlayLevel(1);
+            DataManager.Instance.OrderOfCards.RemoveRange(5, 2);
+            DataManager.Instance.CardsForRandom = new List<int> { 3, 8 };
+            for (int platform = 6; platform >= 5; platform--)
+            {
+                PlayCard(0, platform);
+                SkipTurn();
+                EngineHost.Run(6);
+            }
+            Assert.Equal(new[] { "Pole siłowe", "Berserkerzy" }, Hand.Skip(3));
         }
 
         [Fact]

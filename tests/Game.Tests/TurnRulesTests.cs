@@ -33,6 +33,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ComputersGeneratorAddsNothingToThePlayersMoves()
+        {
+            PlayLevel(5);
+            SkipTurn();
+            SkipTurn();
+            SkipTurn();
+            Assert.True(Content(25).GetComponent<PowerStationBehaviour>().IsEnemyObject);
+            PlayerManager.Instance.NumberOfMovements -= 5;
+            SkipTurn();
+            Assert.Equal(5 + 3, Moves);
+        }
+
+        [Fact]
         public void SquadLosesTwoSoldiersPerHit()
         {
             PlayLevel(1);
