@@ -87,7 +87,7 @@ public class AI_Main : MonoBehaviour {
 
             // Only soldiers, soldier groups and mortars are spaced 0.3 s apart; other objects act
             // without a pause.
-            if (GameObjectsAI[i].tag == "Soldier" || GameObjectsAI[i].tag == "SoldiersGroupManager" || GameObjectsAI[i].tag == "Mortar")
+            if (GameObjectsAI[i] != null && (GameObjectsAI[i].tag == "Soldier" || GameObjectsAI[i].tag == "SoldiersGroupManager" || GameObjectsAI[i].tag == "Mortar"))
             {
                 yield return new WaitForSeconds(0.3f);
             }
