@@ -36,19 +36,14 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     // Update is called once per frame
     private void Update ()
     {
-        if (Input.touchCount > 0 || IsDragged)
+        if (IsDragged)
         {
             // Without a touch, as with a mouse, the mouse position stands in for the pointer.
-            Touch touch = new Touch();
-            if (Input.touchCount > 0) touch = Input.GetTouch(0);
-            else touch.position = Input.mousePosition;
+            Vector2 pointer = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
 
-            if (IsDragged)
-            {
-                // Переместить карточку в указанные координаты
-                GetComponent<RectTransform>().position = Vector2.MoveTowards(GetComponent<RectTransform>().position, new Vector2(touch.position.x - UIManager.Instance.ScaleOfCanvas.x * (GetComponent<RectTransform>().sizeDelta.x / 2), touch.position.y - UIManager.Instance.ScaleOfCanvas.y * (GetComponent<RectTransform>().sizeDelta.y / 2)), 3000 * Time.deltaTime);
-                return;
-            }
+            // Переместить карточку в указанные координаты
+            GetComponent<RectTransform>().position = Vector2.MoveTowards(GetComponent<RectTransform>().position, new Vector2(pointer.x - UIManager.Instance.ScaleOfCanvas.x * (GetComponent<RectTransform>().sizeDelta.x / 2), pointer.y - UIManager.Instance.ScaleOfCanvas.y * (GetComponent<RectTransform>().sizeDelta.y / 2)), 3000 * Time.deltaTime);
+            return;
         }
 
         if (_isFocused)
