@@ -15,9 +15,9 @@ public class CameraControllerMobile : MonoBehaviour
     private float _maxPositionZ;
 
     /// <summary>
-    /// Exempt allows only one zoom step per pinch; it is reset when all fingers lift.
+    /// Lets each pinch change the zoom by one step only; it is reset when all fingers lift.
     /// </summary>
-    private bool Exempt = true;
+    private bool _zoomStepIsAllowed = true;
     private float _startDistance;
     private Vector2 start;
     void Awake ()
@@ -36,7 +36,7 @@ public class CameraControllerMobile : MonoBehaviour
         if (Input.touchCount == 0)
         {
             oldTouchPositions = null;
-            Exempt = true;
+            _zoomStepIsAllowed = true;
             IsMoved = false;
         }
         else if (Input.touchCount == 1 && _state != 2 && !GetComponent<CameraFieldOfView>().lockUpdate)
@@ -53,7 +53,7 @@ public class CameraControllerMobile : MonoBehaviour
                     oldTouchPositions = null;
                 }
 
-                Vector2 deltaPosition = Input.GetTouch(0).position;
+                Vector2 touchPosition = Input.GetTouch(0).position;
                 // Pan speed scales with orthographic size per pixel; the closest zoom uses a lower
                 // factor so the view moves slower.
                 float coef = 0.97f;
@@ -62,7 +62,7 @@ public class CameraControllerMobile : MonoBehaviour
 
                 // On the first frame after oldTouchPositions is reset, the subtraction gives null,
                 // so the pan is zero.
-                Vector3 direction = transform.TransformDirection(((oldTouchPositions - deltaPosition) * Camera.main.orthographicSize * coef / Camera.main.pixelHeight * 2f).GetValueOrDefault());
+                Vector3 direction = transform.TransformDirection(((oldTouchPositions - touchPosition) * Camera.main.orthographicSize * coef / Camera.main.pixelHeight * 2f).GetValueOrDefault());
 
                 transform.position = 
                     new Vector3(
@@ -96,10 +96,10 @@ public class CameraControllerMobile : MonoBehaviour
                     }
                 }
 
-                oldTouchPositions = deltaPosition;
+                oldTouchPositions = touchPosition;
             }
         }
-        else if (Input.touchCount == 2 && !IsMouseOverUI.Instance.MouseIsOverUI && Exempt)
+        else if (Input.touchCount == 2 && !IsMouseOverUI.Instance.MouseIsOverUI && _zoomStepIsAllowed)
         {
             if (Input.GetTouch(1).phase == TouchPhase.Began)
             {
@@ -116,14 +116,14 @@ public class CameraControllerMobile : MonoBehaviour
             {
                 //przeciąganie palców -
                 _state = Mathf.Clamp(_state -= 1, 0, 2);
-                Exempt = false;                
+                _zoomStepIsAllowed = false;                
                 oldTouchPositions = null;
             }
             else if (Vector2.Distance(touch0, touch1) < _startDistance - 40)
             {
                 //zsuwanie palców +
                 _state = Mathf.Clamp(_state += 1, 0, 2);
-                Exempt = false;
+                _zoomStepIsAllowed = false;
                 oldTouchPositions = null;
             }
 

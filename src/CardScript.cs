@@ -97,10 +97,10 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     /*
     Изменение количества ходов
     */
-    void OnNumberOfMovementsChange(int i)
+    void OnNumberOfMovementsChange(int numberOfMovements)
     {
         // Having exactly the cost makes the card available.
-        if (i >= CardData.ConstructionCost) SetAvailableCard(true);
+        if (numberOfMovements >= CardData.ConstructionCost) SetAvailableCard(true);
         else SetAvailableCard(false);
     }
     /*
@@ -172,23 +172,23 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
                 SetVisibility(false);
                 TargetGraphic.SetActive(true);
 
-                GameObject obj = null;
+                GameObject platform = null;
 
                 // Выполнить подсветку платформы, соответствующей требования события
                 if (hit.collider.transform.gameObject.GetComponent<IOwnerShip>().IsEnemyObject == CardData.IsForEnemyPlatform)
                 {
                     // Проверяем владельца платформы и свойства карточки
-                    obj = hit.collider.transform.gameObject;
-                    obj.GetComponent<Animator>().SetBool("CardOver", true);
+                    platform = hit.collider.transform.gameObject;
+                    platform.GetComponent<Animator>().SetBool("CardOver", true);
                 }
 
                 // Снимаем подсветку с предыдущей платформы
-                if (_lastPlatformWithOverCard != null && _lastPlatformWithOverCard != obj)
+                if (_lastPlatformWithOverCard != null && _lastPlatformWithOverCard != platform)
                     _lastPlatformWithOverCard.GetComponent<Animator>().SetBool("CardOver", false);
 
-                // obj is null over a platform of the wrong owner, so no platform stays recorded as
+                // platform stays null over a platform of the wrong owner, so none stays recorded as
                 // highlighted.
-                _lastPlatformWithOverCard = obj;
+                _lastPlatformWithOverCard = platform;
             }
             else
             {
@@ -258,18 +258,18 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
 
             Ray ray = Camera.main.ScreenPointToRay(new Vector3(eventData.position.x, eventData.position.y, 0));
             
-            GameObject obj = null;
+            GameObject platform = null;
 
             // Проверяем на попадание в платформу
             if (Physics.Raycast(ray, out RaycastHit hit, 100) && hit.collider.transform.gameObject.tag == "Platform"
                 && hit.collider.transform.gameObject.GetComponent<IOwnerShip>().IsEnemyObject == CardData.IsForEnemyPlatform)
             {
-                obj = hit.collider.transform.gameObject;
-                obj.GetComponent<Animator>().SetBool("CardOver", false);
-                obj.GetComponent<Animator>().SetBool("IsAvailableAsTarget", false);
+                platform = hit.collider.transform.gameObject;
+                platform.GetComponent<Animator>().SetBool("CardOver", false);
+                platform.GetComponent<Animator>().SetBool("IsAvailableAsTarget", false);
             }
 
-            if (obj == null)
+            if (platform == null)
             {
                 MessagesManager.Instance.SendToast(LanguageManager.Instance.GetTranslate("levelloader_generic_notcorrectplatform"));
                 return;
@@ -280,7 +280,7 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
             if (PlayerManager.Instance.NumberOfMovements - CardData.ConstructionCost >= 0)
             {
                 // Выполняем создания объекта на платформе, если возможно
-                if (!_isAlreadyUsed && BuildingManager.Instance.CreateObjectOnPlatform(obj, CardData, false))
+                if (!_isAlreadyUsed && BuildingManager.Instance.CreateObjectOnPlatform(platform, CardData, false))
                 {
                    
                     // The card is marked used before anything else happens, so later drag events
@@ -320,11 +320,11 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     /*
     Задать видимость карточки
     */
-    public void SetVisibility(bool isHide)
+    public void SetVisibility(bool isVisible)
     {
         // Passing false fades the content to alpha 0 and true restores alpha 1. Fades last 0.2 s
         // and ignore the time scale.
-        if (!isHide)
+        if (!isVisible)
         {
             foreach (Image image in ContentCard.GetComponentsInChildren<Image>())
                 image.CrossFadeAlpha(0, 0.2f, true);

@@ -90,8 +90,8 @@ public class ContextMenuScript : MonoBehaviour
         }
 
         // Scales the strip from its width at Awake; 75 percent of a 200 wide strip gives 150.
-        float A = (StartWidthOfHpStrip * ProcentsOfHp) / 100f;
-        HPInfoStrip_Image.sizeDelta = new Vector2( A, HPInfoStrip_Image.sizeDelta.y);
+        float widthOfHpStrip = (StartWidthOfHpStrip * ProcentsOfHp) / 100f;
+        HPInfoStrip_Image.sizeDelta = new Vector2( widthOfHpStrip, HPInfoStrip_Image.sizeDelta.y);
         
     }
 

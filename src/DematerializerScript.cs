@@ -24,13 +24,13 @@ public class DematerializerScript : MonoBehaviour, IOwnerShip, IAdditionalCondit
 			GetComponent<AudioSource>().Play();
 		if (IsEnabled)
 		{
-			GameObject go = transform.parent.GetComponent<PlatformScript>().ContentOfPlatform;
+			GameObject content = transform.parent.GetComponent<PlatformScript>().ContentOfPlatform;
 			// The platform is cleared at once so the slot reads empty during the delay, while the
-			// old content is held in go until destroyed.
+			// old content is still held here until destroyed.
 			transform.parent.GetComponent<PlatformScript>().ContentOfPlatform = null;
 			yield return new WaitForSeconds(0.95f);
-			if (go != null)
-				go.GetComponent<IHP>().DestroyObject();
+			if (content != null)
+				content.GetComponent<IHP>().DestroyObject();
 			yield return new WaitForSeconds(1f);
 			DestroyObject();
 		}

@@ -92,14 +92,14 @@ public class ForceFieldScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalCondi
 	{
 		// A radius-1 cast from the field's position reaches the surrounding platforms; any
 		// opposing one rejects placement.
-		RaycastHit[] colliders = Physics.SphereCastAll(transform.position, 1, Vector3.down);
-		foreach (var col in colliders)
+		RaycastHit[] hits = Physics.SphereCastAll(transform.position, 1, Vector3.down);
+		foreach (var hit in hits)
 		{
-			if (col.collider != null)
+			if (hit.collider != null)
 			{
-				if (col.collider.tag == "Platform" && col.collider.GetComponentInParent<PlatformScript>() != null)
+				if (hit.collider.tag == "Platform" && hit.collider.GetComponentInParent<PlatformScript>() != null)
 				{
-					if (col.collider.GetComponentInParent<PlatformScript>().IsEnemyObject != IsEnemyObject)
+					if (hit.collider.GetComponentInParent<PlatformScript>().IsEnemyObject != IsEnemyObject)
 					{
 						if (!IsEnemyObject)
 						{

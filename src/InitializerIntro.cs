@@ -14,18 +14,18 @@ public class InitializerIntro : MonoBehaviour
     {
         if(FindObjectOfType<DataManager>() == null)
         {
-            GameObject DataManager = Instantiate(Prefab_DataManager) as GameObject;
-            DataManager.name = "DataManager";
+            GameObject dataManager = Instantiate(Prefab_DataManager);
+            dataManager.name = "DataManager";
         }
         if(FindObjectOfType<GameManager>() == null)
         {
-            GameObject GameManager = Instantiate(Prefab_GameManager) as GameObject;
-            GameManager.name = "GameManager";
+            GameObject gameManager = Instantiate(Prefab_GameManager);
+            gameManager.name = "GameManager";
         }
         if(FindObjectOfType<MusicManager>() == null)
         {
-            GameObject MusicManager = Instantiate(Prefab_MusicManager) as GameObject;
-            MusicManager.name = "MusicManager";
+            GameObject musicManager = Instantiate(Prefab_MusicManager);
+            musicManager.name = "MusicManager";
         }
     }
 

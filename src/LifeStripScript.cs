@@ -50,8 +50,8 @@ public class LifeStripScript : MonoBehaviour {
     {
         ChangeVisibiltyLifeStrip(true);
         // 145.5 is the full bar width; 50 percent gives 72.75.
-        float ValueToLerp = (145.5f * Procents) / 100f;
-        HealthStrip.GetComponent<RectTransform>().sizeDelta = new Vector2(ValueToLerp, 21);
+        float WidthOfStrip = (145.5f * Procents) / 100f;
+        HealthStrip.GetComponent<RectTransform>().sizeDelta = new Vector2(WidthOfStrip, 21);
         HPPoints.text = Mathf.Round(Procents).ToString() + "% HP";
     }
 

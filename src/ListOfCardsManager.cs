@@ -17,7 +17,7 @@ public class ListOfCardsManager : MonoBehaviour {
     }
 
     public IEnumerator StartAddsCards() {
-        int _iteration = 0;
+        int iteration = 0;
         // Set before the first yield, so re-enabling during the build does not start a second
         // pass.
         _isLoaded = true;
@@ -34,13 +34,13 @@ public class ListOfCardsManager : MonoBehaviour {
             GameObject card = Instantiate(Prefab_CardIntro, Content.transform);
 
             // Устававливаем позицию, которая необходима, чтобы carousell не мог пройти мимо объекта
-            card.GetComponent<RectTransform>().anchoredPosition = new Vector2(_iteration * 190, -176);
+            card.GetComponent<RectTransform>().anchoredPosition = new Vector2(iteration * 190, -176);
 
             // Устанавливаем информацию об карте
             card.GetComponent<IDCard>().ObjectToCreate = i;
 
             // Доводит объект до позиции
-            card.GetComponent<UI_MoveTowards>().TargetPosition = new Vector2(_iteration * 190, 0);
+            card.GetComponent<UI_MoveTowards>().TargetPosition = new Vector2(iteration * 190, 0);
             card.GetComponent<UI_MoveTowards>().DestroyComponentAfterFade = true;
 
             // Устанавливает значения карте
@@ -54,7 +54,7 @@ public class ListOfCardsManager : MonoBehaviour {
             // The picture is indexed by ID_Structure, not by i.
             card.GetComponentsInChildren<Image>()[1].sprite = DataManager.Instance.ImagesOfCards[cardInfo.ID_Structure];
 
-            _iteration++;
+            iteration++;
             // A 0.05 s delay between cards staggers their appearance.
             yield return new WaitForSeconds(0.05f);
         }

@@ -65,19 +65,19 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 			}
 			if (LocalSettings.Instance.MusicEffects)
 				MusicManager.Instance.PlayOneShot(LaunchSound);
-			GameObject go = GameObject.Instantiate(MortarProjectile);
+			GameObject projectile = GameObject.Instantiate(MortarProjectile);
 			if (IsEnemyObject)
 			{
 				// The projectile spawns 1 unit up and 0.2 units toward the target side, mirrored
 				// for enemy mortars.
-				go.GetComponent<Transform>().position = GetComponent<Transform>().position + new Vector3(-0.2f, 1f, 0);
+				projectile.GetComponent<Transform>().position = GetComponent<Transform>().position + new Vector3(-0.2f, 1f, 0);
 			}
 			else
 			{
-				go.GetComponent<Transform>().position = GetComponent<Transform>().position + new Vector3(0.2f, 1f, 0);
+				projectile.GetComponent<Transform>().position = GetComponent<Transform>().position + new Vector3(0.2f, 1f, 0);
 			}
-			go.GetComponent<Projectile1Script>().TargetPlatform = Target.transform;
-			go.GetComponent<IOwnerShip>().IsEnemyObject = IsEnemyObject;
+			projectile.GetComponent<Projectile1Script>().TargetPlatform = Target.transform;
+			projectile.GetComponent<IOwnerShip>().IsEnemyObject = IsEnemyObject;
 
 			if (!IsEnemyObject)
 			{
@@ -113,9 +113,9 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 				RaycastHit hit = new RaycastHit();
 				// Offsets of -0.85 sideways-back and ±1.5 across reach the neighbouring hex rows,
 				// giving up to nine highlighted platforms.
-				Vector3 trans = new Vector3(-0.85f, 0, 1.5f);
-				Physics.Raycast(transform.position + trans + new Vector3(i * 1.73f, 0.5f), Vector3.down, out hit);
-				Debug.DrawRay(transform.position + trans + new Vector3(i * 1.73f, 0.5f), Vector3.down, Color.magenta, 10f);
+				Vector3 sideOffset = new Vector3(-0.85f, 0, 1.5f);
+				Physics.Raycast(transform.position + sideOffset + new Vector3(i * 1.73f, 0.5f), Vector3.down, out hit);
+				Debug.DrawRay(transform.position + sideOffset + new Vector3(i * 1.73f, 0.5f), Vector3.down, Color.magenta, 10f);
 				if (hit.collider != null && hit.collider.GetComponentInParent<PlatformScript>() != null)
 				{
 					hit.collider.GetComponentInParent<PlatformScript>().SetAvailableAsTarget(isAvailable);
@@ -125,9 +125,9 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 			for (int i = 1; i <= 3; i++)
 			{
 				RaycastHit hit = new RaycastHit();
-				Vector3 trans = new Vector3(-0.85f, 0, -1.5f);
-				Physics.Raycast(transform.position + trans + new Vector3(i * 1.73f, 0.5f), Vector3.down, out hit);
-				Debug.DrawRay(transform.position + trans + new Vector3(i * 1.73f, 0.5f), Vector3.down, Color.magenta, 10f);
+				Vector3 sideOffset = new Vector3(-0.85f, 0, -1.5f);
+				Physics.Raycast(transform.position + sideOffset + new Vector3(i * 1.73f, 0.5f), Vector3.down, out hit);
+				Debug.DrawRay(transform.position + sideOffset + new Vector3(i * 1.73f, 0.5f), Vector3.down, Color.magenta, 10f);
 				if (hit.collider != null && hit.collider.GetComponentInParent<PlatformScript>() != null)
 				{
 					hit.collider.GetComponentInParent<PlatformScript>().SetAvailableAsTarget(isAvailable);
@@ -138,7 +138,7 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 
 	public List<GameObject> GetPlatformsThatAreAvailableAsTargetAI()
 	{
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> platforms = new List<GameObject>();
 		// DO PRZODU (&&)
 		for (int i = 1; i <= 3; i++)
 		{
@@ -151,34 +151,34 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 			// its content.
 			if (hit.collider != null && hit.collider.GetComponentInParent<PlatformScript>() != null && hit.collider.gameObject.tag == "Platform")
 			{
-				list.Add(hit.collider.gameObject);
+				platforms.Add(hit.collider.gameObject);
 			}
 		}
 		// NA LEWO OD MIEJSCA STRZAŁU
 		for (int i = 0; i <= 2; i++)
 		{
 			RaycastHit hit = new RaycastHit();
-			Vector3 trans = new Vector3(0.85f, 0, 1.5f);
-			Physics.Raycast(transform.position - trans - new Vector3(i * 1.73f, -0.5f), Vector3.down, out hit);
-			Debug.DrawRay(transform.position - trans - new Vector3(i * 1.73f, -0.5f), Vector3.down, Color.magenta, 10f);
+			Vector3 sideOffset = new Vector3(0.85f, 0, 1.5f);
+			Physics.Raycast(transform.position - sideOffset - new Vector3(i * 1.73f, -0.5f), Vector3.down, out hit);
+			Debug.DrawRay(transform.position - sideOffset - new Vector3(i * 1.73f, -0.5f), Vector3.down, Color.magenta, 10f);
 			if (hit.collider != null && hit.collider.GetComponentInParent<PlatformScript>() != null && hit.collider.gameObject.tag == "Platform")
 			{
-				list.Add(hit.collider.gameObject);
+				platforms.Add(hit.collider.gameObject);
 			}
 		}
 		// NA PRAWO OD MIEJSCA STRZAŁU
 		for (int i = 0; i <= 2; i++)
 		{
 			RaycastHit hit = new RaycastHit();
-			Vector3 trans = new Vector3(0.85f, 0, -1.5f);
-			Physics.Raycast(transform.position - trans - new Vector3(i * 1.73f, -0.5f), Vector3.down, out hit);
-			Debug.DrawRay(transform.position - trans - new Vector3(i * 1.73f, -0.5f), Vector3.down, Color.magenta, 10f);
+			Vector3 sideOffset = new Vector3(0.85f, 0, -1.5f);
+			Physics.Raycast(transform.position - sideOffset - new Vector3(i * 1.73f, -0.5f), Vector3.down, out hit);
+			Debug.DrawRay(transform.position - sideOffset - new Vector3(i * 1.73f, -0.5f), Vector3.down, Color.magenta, 10f);
 			if (hit.collider != null && hit.collider.GetComponentInParent<PlatformScript>() != null && hit.collider.gameObject.tag == "Platform")
 			{
-				list.Add(hit.collider.gameObject);
+				platforms.Add(hit.collider.gameObject);
 			}
 		}
-		return list;
+		return platforms;
 	}
 
 	public void DestroyObject()

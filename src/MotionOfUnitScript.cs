@@ -85,7 +85,7 @@ public class MotionOfUnitScript : MonoBehaviour {
                 }
 
                 StartAnimationForAllSoldiersInGroup(2);
-                StartCoroutine(_idleAnimAfterAttack());
+                StartCoroutine(IdleAnimAfterAttack());
             }
         }
     }
@@ -128,7 +128,7 @@ public class MotionOfUnitScript : MonoBehaviour {
                         BackPlatform.ContentOfPlatform.GetComponent<CommandBaseScript>().HP--;
                 }
                 StartAnimationForAllSoldiersInGroup(2);
-                StartCoroutine(_idleAnimAfterAttack());
+                StartCoroutine(IdleAnimAfterAttack());
             }
         }
         else if (!ChangeZPositionAI(false) && !ChangeZPositionAI(true))
@@ -195,7 +195,7 @@ public class MotionOfUnitScript : MonoBehaviour {
     /// <summary>
     /// Returns soldiers to idle after the 0.7 s attack animation.
     /// </summary>
-    IEnumerator _idleAnimAfterAttack()
+    IEnumerator IdleAnimAfterAttack()
     {
         yield return new WaitForSeconds(0.7f);
         StartAnimationForAllSoldiersInGroup(0);

@@ -51,15 +51,15 @@ public class NullerScript : MonoBehaviour, IOwnerShip, IAdditionalConditions, IH
 	public bool RunTheCheck()
 	{
 		CreationErrorMessage = LanguageManager.Instance.GetTranslate("object_nuller_creationerrormessage");
-		RaycastHit[] colliders = Physics.SphereCastAll(transform.position, 1, Vector3.down);
+		RaycastHit[] hits = Physics.SphereCastAll(transform.position, 1, Vector3.down);
 		bool ok = false;
-		foreach (var col in colliders)
+		foreach (var hit in hits)
 		{
-			if (col.collider != null)
+			if (hit.collider != null)
 			{
-				if (col.collider.GetComponentInParent<PlatformScript>() != null)
+				if (hit.collider.GetComponentInParent<PlatformScript>() != null)
 				{
-					if (col.collider.tag == "Platform" && !col.collider.GetComponentInParent<PlatformScript>().IsEnemyObject)
+					if (hit.collider.tag == "Platform" && !hit.collider.GetComponentInParent<PlatformScript>().IsEnemyObject)
 					{
 						ok = true;
 					}
@@ -67,12 +67,12 @@ public class NullerScript : MonoBehaviour, IOwnerShip, IAdditionalConditions, IH
 			}
 		}
 		// Reads the content's tag, so the platform must hold something, or this throws.
-		string plat = transform.parent.GetComponent<PlatformScript>().ContentOfPlatform.tag;
+		string contentTag = transform.parent.GetComponent<PlatformScript>().ContentOfPlatform.tag;
 		if (ok)
 		{
 			// Allowed only when a player platform is within the cast radius and the target is a
 			// soldier or a soldier group.
-			if (plat == "SoldiersGroupManager" || plat == "Soldier")
+			if (contentTag == "SoldiersGroupManager" || contentTag == "Soldier")
 			{
 				return true;
 			}

@@ -14,7 +14,6 @@ public class PlatformTransform : MonoBehaviour
     public float Height = -10;
     public float WaitingTime;
     public Vector3 TargetPosition;
-    Vector3 v3;
 
     bool OnStart;
     bool StartAnimIsCompleted;

@@ -107,11 +107,11 @@ public class Projectile1Script : MonoBehaviour, IOwnerShip {
         transform.LookAt(targetPosition);
 
         // Вычисление начальной скорости снаряда для полета в сторону цели.
-        float parachus = Mathf.Sqrt(distance * -Physics.gravity.y / Mathf.Sin(Mathf.Deg2Rad * AngleOfShoot * 2));
+        float launchSpeed = Mathf.Sqrt(distance * -Physics.gravity.y / Mathf.Sin(Mathf.Deg2Rad * AngleOfShoot * 2));
 
         // Получаем локальные составляющие
-        float vertical = parachus * Mathf.Sin(Mathf.Deg2Rad * AngleOfShoot);
-        float horisontal = parachus * Mathf.Cos(Mathf.Deg2Rad * AngleOfShoot);
+        float vertical = launchSpeed * Mathf.Sin(Mathf.Deg2Rad * AngleOfShoot);
+        float horisontal = launchSpeed * Mathf.Cos(Mathf.Deg2Rad * AngleOfShoot);
         // After LookAt the local z axis points at the target, so the horizontal part goes along z.
         Vector3 localShootVelocity = new Vector3(0, vertical, horisontal);
 

@@ -20,7 +20,7 @@ public class Soldier3 : ParentSoldier {
         base.StartExecute();
     }
 
-    IEnumerator startsecondattack()
+    IEnumerator StartSecondAttack()
     {
         yield return new WaitForSeconds(1.5f);
         GetComponent<MotionOfUnitScript>().StartMotionExecute();

@@ -112,18 +112,18 @@ public class UIManager : MonoBehaviour
     {
         Panel_Levels.SetActive(isEnabled);
         Button_Start.SetActive(!isEnabled);
-        ColorFade buttonStartFadeComp = Button_Start.GetComponent<ColorFade>();
-        buttonStartFadeComp.Hide = isEnabled;
+        ColorFade colorFade = Button_Start.GetComponent<ColorFade>();
+        colorFade.Hide = isEnabled;
         Button_Cards.SetActive(!isEnabled);
-        buttonStartFadeComp = Button_Cards.GetComponent<ColorFade>();
-        buttonStartFadeComp.Hide = isEnabled;
+        colorFade = Button_Cards.GetComponent<ColorFade>();
+        colorFade.Hide = isEnabled;
         Button_Options.SetActive(!isEnabled);
-        buttonStartFadeComp = Button_Options.GetComponent<ColorFade>();
-        buttonStartFadeComp.Hide = isEnabled;
+        colorFade = Button_Options.GetComponent<ColorFade>();
+        colorFade.Hide = isEnabled;
         Button_Exit.SetActive(!isEnabled);
-        buttonStartFadeComp = Image_Logo.GetComponent<ColorFade>();
-        buttonStartFadeComp.Hide = isEnabled;
-        buttonStartFadeComp.Refresh();
+        colorFade = Image_Logo.GetComponent<ColorFade>();
+        colorFade.Hide = isEnabled;
+        colorFade.Refresh();
 
         Button_Start.GetComponent<Button>().interactable = !isEnabled;
         Button_Cards.GetComponent<Button>().interactable = !isEnabled;
@@ -294,13 +294,13 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// The int parameter is ignored; every non-dragged card gets the visibility.
     /// </summary>
-    public void ChangeVisibilityOthersWithOut(bool isHide, int e)
+    public void ChangeVisibilityOthersWithOut(bool isVisible, int idOfContainerOfCards)
     {
         foreach (GameObject card in CardsStorage)
         {
             if (card != null && !card.GetComponent<CardScript>().IsDragged)
             {
-                card.GetComponent<CardScript>().SetVisibility(isHide);
+                card.GetComponent<CardScript>().SetVisibility(isVisible);
             }
         }
     }
@@ -341,10 +341,10 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// The waiting image is always shown exactly when the skip button is hidden.
     /// </summary>
-    public void SwitchVisibilitySkipButton(bool isHide)
+    public void SwitchVisibilitySkipButton(bool isVisible)
     {
-        SkipButton.SetActive(isHide);
-        Image_Waiting.SetActive(!isHide);
+        SkipButton.SetActive(isVisible);
+        Image_Waiting.SetActive(!isVisible);
     }
 
     public LifeStripScript AddLifeStripForObject(GameObject Target)

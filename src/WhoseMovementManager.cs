@@ -46,8 +46,8 @@ public class WhoseMovementManager : MonoBehaviour
                 // A scheduled position change for this round runs first, then returns to Player
                 // after 4 s; wasChange stops it repeating in the same turn, and coming back from
                 // target selection never starts one.
-                P_PositionChangeData = DataManager.Instance.PositionChangeData.Find(p => p.When == RoundManager.Instance.NumberOfRounds);
-                if (P_PositionChangeData != null && !wasChange && previousWhoseIsMovement != WhoseMovement.SelectTarget)
+                positionChangeData = DataManager.Instance.PositionChangeData.Find(p => p.When == RoundManager.Instance.NumberOfRounds);
+                if (positionChangeData != null && !wasChange && previousWhoseIsMovement != WhoseMovement.SelectTarget)
                 {
                     WhoseIsMovement = WhoseMovement.PositionChange;
                     return;
@@ -90,9 +90,9 @@ public class WhoseMovementManager : MonoBehaviour
             else if (value == WhoseMovement.PositionChange)
             {
 
-                PlatformPositionChanger.Instance.ChangePosition(P_PositionChangeData);
+                PlatformPositionChanger.Instance.ChangePosition(positionChangeData);
                 StartCoroutine(StartPlayer());
-                P_PositionChangeData = null;
+                positionChangeData = null;
                 wasChange = true;
             }
             UIManager.Instance.ChangeWhoseIsMovement(value);
@@ -100,7 +100,7 @@ public class WhoseMovementManager : MonoBehaviour
         }
     }
 
-    private DataPositionChangeData P_PositionChangeData;
+    private DataPositionChangeData positionChangeData;
     private bool wasChange;
 
     private void Awake()
