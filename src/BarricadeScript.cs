@@ -88,7 +88,7 @@ public class BarricadeScript : MonoBehaviour, IOwnerShip, IHP
     public void OnHPChange()
     {
         // 30 of 120 HP gives 25 percent on the bar.
-        float score = ((float)HP / (float)MaxHP) * 100;
+        float score = ((float)HP / MaxHP) * 100;
         LSS.ChangeHPPoints(score);
 
         if (HP == 0)

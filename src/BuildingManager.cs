@@ -43,7 +43,7 @@ public class BuildingManager : MonoBehaviour
             }
             _selectedPlayerPlatformWithContent = value;
 
-            FocusPlatform(value != null ? true : false);
+            FocusPlatform(value != null);
         }
     }
     void Awake()

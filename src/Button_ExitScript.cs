@@ -11,9 +11,9 @@ public class Button_ExitScript : MonoBehaviour
         // platform centre.
         _displacementVector =
             new Vector3(
-                TargetPlatform.GetComponent<Renderer>().bounds.size.x / 9f * 1,
+                TargetPlatform.GetComponent<Renderer>().bounds.size.x / 9f,
                 0, 
-                TargetPlatform.GetComponent<Renderer>().bounds.size.z / 20f * 1);
+                TargetPlatform.GetComponent<Renderer>().bounds.size.z / 20f);
 
         UpdatePosition();
 	}

@@ -112,7 +112,7 @@ public class CardScript : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
         {
             IsActive = true;
             // Изменяем прозрачность на непрозрачную
-            GetComponentInChildren<Image>().color = new Color(1f, 1f, 1f, 1f);
+            GetComponentInChildren<Image>().color = Color.white;
         }
         else
         {

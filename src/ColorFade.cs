@@ -31,29 +31,27 @@ public class ColorFade : MonoBehaviour
             gameObject.SetActive(true);
         }
 
-        Image[] AllChildrenImage = this.GetComponentsInChildren<Image>();
-        foreach (Image q in AllChildrenImage)
+        foreach (Image image in GetComponentsInChildren<Image>())
         {
             if (Hide)
             {
-                q.CrossFadeAlpha(0, DuringTime, true);
+                image.CrossFadeAlpha(0, DuringTime, true);
             }
             else
             {
-                q.CrossFadeAlpha(1, DuringTime, true);
+                image.CrossFadeAlpha(1, DuringTime, true);
             }
         }
 
-        Text[] AllChildrenText = this.GetComponentsInChildren<Text>();
-        foreach (Text q in AllChildrenText)
+        foreach (Text text in GetComponentsInChildren<Text>())
         {
             if (Hide)
             {
-                q.CrossFadeAlpha(0, DuringTime, true);
+                text.CrossFadeAlpha(0, DuringTime, true);
             }
             else
             {
-                q.CrossFadeAlpha(1, DuringTime, true);
+                text.CrossFadeAlpha(1, DuringTime, true);
             }
         }
     }

@@ -36,7 +36,7 @@ public class ContextMenuScript : MonoBehaviour
         IHP HPScript = BuildingManager.Instance.SelectedPlayerPlatformWithContent.GetComponent<PlatformScript>().ContentOfPlatform.GetComponent<IHP>();
         // HP as a percentage, for example 3 of 4 HP gives 75. This divides by MaxHP, which must be
         // nonzero.
-        float ProcentsOfHp = ((float)HPScript.HP / (float)HPScript.MaxHP) * 100;
+        float ProcentsOfHp = ((float)HPScript.HP / HPScript.MaxHP) * 100;
 
         // Cards 6 to 8 are units. Their HP text takes a different translation key for 1, for 2 to
         // 4 and for other counts, to match plural forms.
@@ -97,7 +97,7 @@ public class ContextMenuScript : MonoBehaviour
 
     GameObject CreateButton()
     {
-        return Instantiate(ButtonAction_Prefab, ActionsContainer.transform) as GameObject;
+        return Instantiate(ButtonAction_Prefab, ActionsContainer.transform);
     }
 
     #region OnClicks

@@ -25,13 +25,13 @@ public class ListOfCardsManager : MonoBehaviour {
         foreach (int i in DataManager.Instance.StructuresForIntroListOfCards) {
             // Width fits every card at 190 px, e.g. 5 cards give 950. The same value is set on
             // each pass.
-            Content.GetComponent<RectTransform>().sizeDelta = new Vector2(DataManager.Instance.StructuresForIntroListOfCards.Length * 190, 0);
+            Content.sizeDelta = new Vector2(DataManager.Instance.StructuresForIntroListOfCards.Length * 190, 0);
 
             // Информация о карте
             CardInfo cardInfo = CardsManager.CardsInfo[i];
 
             // Создает объект на скене, как дочерний объект к Content
-            GameObject card = Instantiate(Prefab_CardIntro, Content.transform);
+            GameObject card = Instantiate(Prefab_CardIntro, Content);
 
             // Устававливаем позицию, которая необходима, чтобы carousell не мог пройти мимо объекта
             card.GetComponent<RectTransform>().anchoredPosition = new Vector2(iteration * 190, -176);

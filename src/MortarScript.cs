@@ -43,7 +43,7 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 		else
 		{
 			// Enemy mortars are turned to face the player's side of the board.
-			GetComponent<Transform>().Rotate(0, 180, 0);
+			transform.Rotate(0, 180, 0);
 			AI_Main.Instance.GameObjectsAI.Add(gameObject);
 		}
 	}
@@ -65,16 +65,16 @@ public class MortarScript : MonoBehaviour, IOwnerShip, IHP, IAdditionalAction
 			}
 			if (LocalSettings.Instance.MusicEffects)
 				MusicManager.Instance.PlayOneShot(LaunchSound);
-			GameObject projectile = GameObject.Instantiate(MortarProjectile);
+			GameObject projectile = Instantiate(MortarProjectile);
 			if (IsEnemyObject)
 			{
 				// The projectile spawns 1 unit up and 0.2 units toward the target side, mirrored
 				// for enemy mortars.
-				projectile.GetComponent<Transform>().position = GetComponent<Transform>().position + new Vector3(-0.2f, 1f, 0);
+				projectile.transform.position = transform.position + new Vector3(-0.2f, 1f, 0);
 			}
 			else
 			{
-				projectile.GetComponent<Transform>().position = GetComponent<Transform>().position + new Vector3(0.2f, 1f, 0);
+				projectile.transform.position = transform.position + new Vector3(0.2f, 1f, 0);
 			}
 			projectile.GetComponent<Projectile1Script>().TargetPlatform = Target.transform;
 			projectile.GetComponent<IOwnerShip>().IsEnemyObject = IsEnemyObject;

@@ -54,7 +54,7 @@ public class MotionOfUnitScript : MonoBehaviour {
                 FrontPlatform.SetOwner(GetComponent<IOwnerShip>().IsEnemyObject);
                 transform.SetParent(FrontPlatform.transform);
                 FrontPlatform.ContentOfPlatform = gameObject;
-                GetComponent<MotionOfUnitScript>().TargetPosition = FrontPlatform.transform.position;
+                TargetPosition = FrontPlatform.transform.position;
             }
 
             // After a move, ContentOfPlatform is this unit itself, so this check sees a friendly
@@ -104,7 +104,7 @@ public class MotionOfUnitScript : MonoBehaviour {
                 BackPlatform.SetOwner(GetComponent<IOwnerShip>().IsEnemyObject);
                 transform.SetParent(BackPlatform.transform);
                 BackPlatform.ContentOfPlatform = gameObject;
-                GetComponent<MotionOfUnitScript>().TargetPosition = BackPlatform.transform.position;
+                TargetPosition = BackPlatform.transform.position;
             }
 
             if (!BackPlatform.ContentOfPlatform.GetComponent<IOwnerShip>().IsEnemyObject)

@@ -70,8 +70,8 @@ public class Panel_Levels_Script : MonoBehaviour
     {
         // Restores the last selected level, which Refresh writes to PlayerPrefs on every change.
         _actualLevelID = PlayerPrefs.GetInt("LastSelectedLevel", 0);
-        LevelPanel1 = Instantiate(Level_Prefab, transform) as GameObject;
-        LevelPanel2 = Instantiate(Level_Prefab, transform) as GameObject;
+        LevelPanel1 = Instantiate(Level_Prefab, transform);
+        LevelPanel2 = Instantiate(Level_Prefab, transform);
         // The second card starts in animator state 99 so only the first card shows at first.
         LevelPanel2.GetComponent<Animator>().SetInteger("State", 99);
         LevelPanel1.transform.SetAsFirstSibling();
@@ -90,8 +90,8 @@ public class Panel_Levels_Script : MonoBehaviour
         if (isStarted)
         {
             _actualLevelID = PlayerPrefs.GetInt("LastSelectedLevel", 0);
-            LevelPanel1 = Instantiate(Level_Prefab, transform) as GameObject;
-            LevelPanel2 = Instantiate(Level_Prefab, transform) as GameObject;
+            LevelPanel1 = Instantiate(Level_Prefab, transform);
+            LevelPanel2 = Instantiate(Level_Prefab, transform);
             LevelPanel2.GetComponent<Animator>().SetInteger("State", 99);
             LevelPanel1.transform.SetAsFirstSibling();
             LevelPanel2.transform.SetAsFirstSibling();

@@ -43,7 +43,6 @@ public class Panel_MenuPullOut : MonoBehaviour
 
     public void Click_Menu()
     {
-        var animator = GetComponent<Animator>();
     }
 
     public void Click_Music()

@@ -35,7 +35,7 @@ public class Panel_SummaryScript : MonoBehaviour {
 
             // For example 8 of 11 platforms is about 72.7 percent and earns the star. This divides
             // by the total platform count.
-            if ((((double)DataManager.Instance.PlayerPlatforms.Count / (double)AllPlatforms) * 100) > 70)
+            if ((((double)DataManager.Instance.PlayerPlatforms.Count / AllPlatforms) * 100) > 70)
             {
                 countStars++;
             }

@@ -39,12 +39,7 @@ public class ParentSoldier : MonoBehaviour, IOwnerShip, IExecute, IHP, IAddition
 
                 _isEnemy = value;
 
-                if (_isEnemy.Value)
-                {
-                    GetComponent<Transform>().Rotate(0, 180, 0);
-                }
-                else
-                    GetComponent<Transform>().Rotate(0, 180, 0);
+                transform.Rotate(0, 180, 0);
             }
         }
     }
@@ -64,7 +59,7 @@ public class ParentSoldier : MonoBehaviour, IOwnerShip, IExecute, IHP, IAddition
     {
         if (IsEnemyObject)
         {
-            GetComponent<Transform>().Rotate(0, 180, 0);
+            transform.Rotate(0, 180, 0);
             if (IsMainContentOfPlatform)
                 AI_Main.Instance.GameObjectsAI.Add(gameObject);
         }

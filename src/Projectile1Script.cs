@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -126,15 +125,15 @@ public class Projectile1Script : MonoBehaviour, IOwnerShip {
         // Если звук включен, то проигрывает звук попадания.
         if (LocalSettings.Instance.MusicEffects) {
             GetComponent<AudioSource>().
-                PlayOneShot(ExplosionSounds[Random.Range(0, ExplosionSounds.Count())]);
+                PlayOneShot(ExplosionSounds[Random.Range(0, ExplosionSounds.Length)]);
         }
         // Анимация попадания снаряда.
-        GameObject expl = Instantiate(ExplosionPrefab, GetComponent<Transform>(), false);
+        GameObject expl = Instantiate(ExplosionPrefab, transform, false);
         // The explosion is spawned at the shell, raised 0.1, then detached so that it outlives the
         // shell.
-        expl.GetComponent<Transform>().position += new Vector3(0, 0.1f, 0);
-        expl.GetComponent<Transform>().parent = null;
-        expl.GetComponent<Transform>().rotation = new Quaternion(0, 1, 1, 0);
+        expl.transform.position += new Vector3(0, 0.1f, 0);
+        expl.transform.parent = null;
+        expl.transform.rotation = new Quaternion(0, 1, 1, 0);
 
         // Отключаем скрипт
         enabled = false;

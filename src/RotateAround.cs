@@ -9,6 +9,6 @@ public class RotateAround : MonoBehaviour
     /// </summary>
     void Update()
     {
-        transform.Rotate(new Vector3(Delta.x * Time.deltaTime, Delta.y * Time.deltaTime, Delta.z * Time.deltaTime));
+        transform.Rotate(Delta * Time.deltaTime);
     }
 }

@@ -113,7 +113,7 @@ public class SoldiersGroupManager : MonoBehaviour, IOwnerShip, IExecute, IHP, IA
                 GameObject newSoldier = Instantiate(DataManager.Instance.Structures[4], transform, false);
                 // Each soldier takes the next free slot from PositionData; once all five slots are
                 // used, it is placed at the squad origin.
-                newSoldier.GetComponent<Transform>().localPosition += GetFreePosition();
+                newSoldier.transform.localPosition += GetFreePosition();
                 newSoldier.GetComponent<IOwnerShip>().IsEnemyObject = IsEnemyObject;
                 ListOfSoldiers.Add(newSoldier);
             }
@@ -125,7 +125,7 @@ public class SoldiersGroupManager : MonoBehaviour, IOwnerShip, IExecute, IHP, IA
             for (int i = 1; i <= 5; i++)
             {
                 GameObject newSoldier = Instantiate(DataManager.Instance.Structures[9], transform, false);
-                newSoldier.GetComponent<Transform>().localPosition += GetFreePosition();
+                newSoldier.transform.localPosition += GetFreePosition();
                 newSoldier.GetComponent<IOwnerShip>().IsEnemyObject = IsEnemyObject;
                 ListOfSoldiers.Add(newSoldier);
             }

@@ -44,7 +44,7 @@ public class TerrainManager : MonoBehaviour
 
 
             GameObject newSky = Instantiate(DataManager.Instance.SkyForTerrain, TerrainSpawnPosition);
-            newSky.transform.localPosition = new Vector3(0, 0, 0);
+            newSky.transform.localPosition = Vector3.zero;
 
             // Each time of day shifts the sky texture horizontally and sets matching ambient
             // light; an unlisted value leaves both unchanged.

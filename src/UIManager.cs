@@ -252,7 +252,7 @@ public class UIManager : MonoBehaviour
 
     public void ChangeWhoseIsMovement(WhoseMovementManager.WhoseMovement whoseMovement)
     {
-        WhoseIsMovement_Panel.GetComponent<Bar_WhoseIsMovementManager>().ChangeWhoseIsMovementText(whoseMovement);
+        WhoseIsMovement_Panel.ChangeWhoseIsMovementText(whoseMovement);
     }
 
     /// <summary>
