@@ -15,7 +15,6 @@ public class ColliderDetector : MonoBehaviour
     public delegate void ColliderDetectDelegate(Collision col);
     public ColliderDetectDelegate CollisionDetectOnCollisionEnter;
 
-    #region Quality Already
     private void OnMouseDown()
     {
         if (MouseDetectOnMouseDown != null)
@@ -58,5 +57,4 @@ public class ColliderDetector : MonoBehaviour
             MouseDetectOnMouseOver();
         }
     }
-    #endregion
 }
