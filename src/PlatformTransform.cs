@@ -15,7 +15,7 @@ public class PlatformTransform : MonoBehaviour
     public float WaitingTime;
     public Vector3 TargetPosition;
 
-    bool OnStart;
+    bool StartAnimIsRunning;
     bool StartAnimIsCompleted;
     bool toUp;
 
@@ -24,7 +24,7 @@ public class PlatformTransform : MonoBehaviour
         // Terrain levels skip the intro and go straight to the completed state.
         if (DataManager.Instance.LevelHasTerrain)
         {
-            OnStart = false;
+            StartAnimIsRunning = false;
             StartAnimIsCompleted = true;
         }
     }
@@ -34,13 +34,13 @@ public class PlatformTransform : MonoBehaviour
         yield return new WaitForSeconds(WaitingTime);
         if (!DataManager.Instance.LevelHasTerrain)
         {
-            OnStart = true;
+            StartAnimIsRunning = true;
         }
     }
 
     private void Update()
     {
-        if (OnStart)
+        if (StartAnimIsRunning)
         {
             if (transform.localPosition != TargetPosition && !toUp)
             {
@@ -59,11 +59,11 @@ public class PlatformTransform : MonoBehaviour
 
             if (transform.localPosition == TargetPosition)
             {
-                OnStart = false;
+                StartAnimIsRunning = false;
                 StartAnimIsCompleted = true;
             }
         }
-        else if (!OnStart && StartAnimIsCompleted)
+        else if (!StartAnimIsRunning && StartAnimIsCompleted)
         {
             transform.localPosition = new Vector3(TargetPosition.x, Height, TargetPosition.z);
         }

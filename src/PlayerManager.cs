@@ -44,7 +44,7 @@ public class PlayerManager : MonoBehaviour
         WhoseMovementManager.Instance.WhoseIsMovement = WhoseMovementManager.WhoseMovement.Executing;
     }
 
-    public delegate void DelegateNumberOfMovementsChange(int i);
+    public delegate void DelegateNumberOfMovementsChange(int numberOfMovements);
     public event DelegateNumberOfMovementsChange OnNumberOfMovementsChange;
 
     public List<GameObject> GameObjectsPlayer = new List<GameObject>();

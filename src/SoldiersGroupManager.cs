@@ -43,11 +43,11 @@ public class SoldiersGroupManager : MonoBehaviour, IOwnerShip, IExecute, IHP, IA
                 else
                     PlayerManager.Instance.GameObjectsPlayer.Add(gameObject);
 
-                foreach (var s in ListOfSoldiers)
+                foreach (var soldier in ListOfSoldiers)
                 {
                     // Soldiers follow the squad's side; since they are not main content, they are
                     // not added to the turn lists themselves.
-                    s.GetComponent<ParentSoldier>().IsEnemyObject = _isEnemy.Value;
+                    soldier.GetComponent<ParentSoldier>().IsEnemyObject = _isEnemy.Value;
                 }
             }
         }
