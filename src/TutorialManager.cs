@@ -97,10 +97,10 @@ public class TutorialManager : MonoBehaviour {
         }
     }
 
-    public void HideAdvice(GameObject go) {
+    public void HideAdvice(GameObject advice) {
         // Disabled first so the panel cannot be triggered again while it fades.
-        go.GetComponent<EventTrigger>().enabled = false;
-        go.AddComponent<ColorFade>().DestroyAfterFade = true;
+        advice.GetComponent<EventTrigger>().enabled = false;
+        advice.AddComponent<ColorFade>().DestroyAfterFade = true;
     }
 
     public void SkipTutorial() {
